@@ -102,7 +102,7 @@ public class Door : MonoBehaviour
         float fadeInTime = 0.5f;
 
         // The fade call is not yielded on; the wait below matches its duration instead.
-        ScreenFade.instance.StartFade(Color.black, fadeOutTime);
+        StartCoroutine(FadeScene.instance.StartFade(Color.black, fadeOutTime));
 
         yield return new WaitForSeconds(fadeOutTime);
 
@@ -111,7 +111,7 @@ public class Door : MonoBehaviour
         player.transform.position = newPosition;
         playerController.enabled = true;
 
-        ScreenFade.instance.StartFade(Color.clear, fadeInTime);
+        StartCoroutine(FadeScene.instance.StartFade(Color.clear, fadeInTime));
 
         yield return new WaitForSeconds(fadeInTime);
         isTeleporting = false;
