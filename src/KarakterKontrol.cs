@@ -36,9 +36,8 @@ public class KarakterKontrol : MonoBehaviour
             }
         }
 
-        // The gravity value is subtracted each frame, so its sign decides which way vertical speed
-        // drifts.
-        moveDirection.y -= gravity * Time.deltaTime;
+        // Gravity is negative, a pull downward, so adding it lowers the vertical speed each frame.
+        moveDirection.y += gravity * Time.deltaTime;
 
         controller.Move(moveDirection * Time.deltaTime);
 

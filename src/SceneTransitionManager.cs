@@ -31,12 +31,12 @@ public class SceneTransitionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows YouWin for 3 s after its fade, then transitions to the scene named MainMenu.
+    /// Shows YouWin for 3 s after its fade, then transitions to the GameBegin menu.
     /// </summary>
     private IEnumerator EndGameRoutine()
     {
         yield return StartCoroutine(Transition("YouWin"));
         yield return new WaitForSeconds(3f);
-        yield return StartCoroutine(Transition("MainMenu"));
+        yield return StartCoroutine(Transition("GameBegin"));
     }
 }

@@ -156,6 +156,36 @@ public class JobTests
     }
 
     [Fact]
+    public void KarakterKontrol_StaysOnTheFloor_WalksJumpsLands_AndTurnsItsCamera()
+    {
+        Begin("KarakterKontrol");
+        Play(Anomaly);
+        Run("axis Vertical 1", "wait 0.5", "axis Vertical 0");
+        Assert.Equal(0f, At("Player").y);
+        Assert.InRange(At("Player").z, 4.9f, 5.1f);
+        Run("hold Space", "wait 0.1", "release Space");
+        Assert.InRange(At("Player").y, 0.5f, 1f);
+        Run("wait 1.5");
+        Assert.Equal(0f, At("Player").y);
+        Run("axis Mouse X 1", "wait 0.5");
+        Assert.Equal(5f, Game.Find("Camera").transform.eulerAngles.y, 0.1f);
+    }
+
+    [Fact]
+    public void EndGameSequence_FadesToYouWin_HoldsIt_ThenFadesToTheMenu()
+    {
+        Play(Anomaly);
+        Run("click SceneTransitionManager.EndGameSequence", "wait 1.1");
+        Assert.Equal("YouWin", Scene);
+        Run("wait 4.4");
+        Assert.Equal("YouWin", Scene);
+        Run("wait 0.7");
+        Assert.Equal("GameBegin", Scene);
+        Run("wait 1.1");
+        Assert.Equal(Color.clear, Get<Image>("Fader").color);
+    }
+
+    [Fact]
     public void Footsteps_WalkingPlaysFootsteps_SprintingSprintInstead_StoppingSilencesBoth()
     {
         Play(Anomaly);
