@@ -73,7 +73,7 @@ namespace UnityEngine
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
                 if (!coroutine.owner.gameObject.activeInHierarchy) coroutines.Remove(coroutine);
-                else if (!coroutine.done && coroutine.Ready) coroutine.Resume();
+                else if (coroutine.Ready) coroutine.Resume();
             }
 
             if (pending >= 0) Load(pending);
