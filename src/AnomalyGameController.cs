@@ -7,6 +7,8 @@ public class AnomalyGameController : MonoBehaviour
 
     private int level = 1;
     private bool isInAnomaly = false;
+    private bool wasAtStart = false;
+    private bool wasAtEnd = false;
 
     void Update()
     {
@@ -14,7 +16,7 @@ public class AnomalyGameController : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs every frame; each check fires on every frame the object stays within 1 unit of a point.
+    /// Runs every frame; each check fires once each time the object comes within 1 unit of a point.
     /// </summary>
     void CheckPlayerPosition()
     {
@@ -23,23 +25,25 @@ public class AnomalyGameController : MonoBehaviour
 
         // At the start point, an active anomaly resets the level; otherwise the level counter
         // advances.
-        if (distanceToStart < 1f)
+        if (distanceToStart < 1f && !wasAtStart)
         {
             if (isInAnomaly)
                 ResetLevel();
             else
                 StartNextLevel();
         }
+        wasAtStart = distanceToStart < 1f;
 
         // At the end point, an active anomaly resets the whole game to level 1; otherwise the
         // level is reported complete.
-        if (distanceToEnd < 1f)
+        if (distanceToEnd < 1f && !wasAtEnd)
         {
             if (isInAnomaly)
                 ResetGame();
             else
                 CompleteLevel();
         }
+        wasAtEnd = distanceToEnd < 1f;
     }
 
     void StartNextLevel()
@@ -57,11 +61,13 @@ public class AnomalyGameController : MonoBehaviour
     void ResetLevel()
     {
         Debug.Log("Resetting level due to anomaly. Level: " + level);
+        isInAnomaly = false;
     }
 
     void ResetGame()
     {
         Debug.Log("Game reset due to anomaly at the end point.");
+        isInAnomaly = false;
         level = 1;
     }
 

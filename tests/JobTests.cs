@@ -304,21 +304,23 @@ public class JobTests
     {
         Play(Anomaly);
         PastTheWalls(1);
-        Assert.Contains("Next level started. Level: 1", Engine.log);
+        Assert.Single(Engine.log, line => line.StartsWith("Next level"));
         IntoTheDoor();
         Run("axis Vertical 1", "wait 0.6", "axis Vertical 0");
-        Assert.Contains(Engine.log, line => line.StartsWith("Level completed successfully."));
-        Run("click AnomalyGameController.TriggerAnomaly", "wait 0.02");
+        Assert.Single(Engine.log, line => line.StartsWith("Level completed successfully."));
+        Run("click AnomalyGameController.TriggerAnomaly", "axis Vertical -1", "wait 0.4", "axis Vertical 1", "wait 0.4");
         Assert.Equal("Game reset due to anomaly at the end point.", Engine.log.Last());
     }
 
     [Fact]
-    public void LevelCounter_AfterAnAnomaly_StartPointResetsTheLevelInsteadOfAdvancing()
+    public void LevelCounter_AfterAnAnomaly_StartPointResetsTheLevelOnce_ThenAdvancesAgain()
     {
         Play(Anomaly);
         Run("click AnomalyGameController.TriggerAnomaly", "axis Vertical 1", "wait 0.9");
-        Assert.Contains("Resetting level due to anomaly. Level: 1", Engine.log);
+        Assert.Single(Engine.log, line => line.StartsWith("Resetting level"));
         Assert.DoesNotContain(Engine.log, line => line.StartsWith("Next level"));
+        Run("axis Vertical -1", "wait 0.6");
+        Assert.Equal("Next level started. Level: 1", Engine.log.Last());
     }
 
     [Fact]
