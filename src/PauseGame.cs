@@ -60,6 +60,7 @@ public class PauseGame : MonoBehaviour
     {
         // Restores the time scale before loading, or the menu scene would start frozen.
         Time.timeScale = 1f;
+        GameIsPaused = false;
         SceneManager.LoadScene("GameBegin");
     }
 
