@@ -41,6 +41,13 @@ public class JobTests
     static bool Active(string name) => Game.Find(name).activeInHierarchy;
     static string Scene => SceneManager.GetActiveScene().name;
 
+    /// <summary>One panel of a swap is shown and the other hidden.</summary>
+    static void Swapped(string shown, string hidden)
+    {
+        Assert.True(Active(shown));
+        Assert.False(Active(hidden));
+    }
+
     /// <summary>From the spawn through StartPoint to just past the walls, in line with a door.</summary>
     static void PastTheWalls(int door) => Run("axis Vertical 1", "wait 0.9", "axis Vertical 0",
         "axis Horizontal " + (door == 1 ? -1 : 1), "wait 0.34", "axis Horizontal 0", "axis Vertical 1", "wait 0.7");
@@ -56,11 +63,9 @@ public class JobTests
         Assert.True(Get<AudioSource>("Music").isPlaying);
         Assert.Equal("background", Get<AudioSource>("Music").clip.name);
         Run("click MainMenuController.ShowOptionsMenu");
-        Assert.True(Active("OptionsPanel"));
-        Assert.False(Active("MainMenuPanel"));
+        Swapped("OptionsPanel", "MainMenuPanel");
         Run("click MainMenuController.ShowMainMenu");
-        Assert.False(Active("OptionsPanel"));
-        Assert.True(Active("MainMenuPanel"));
+        Swapped("MainMenuPanel", "OptionsPanel");
         Run("click MainMenu.Play", "click MainMenu.Quit");
         Assert.True(Engine.quit);
         Engine.Step(Game.FrameTime);
@@ -222,11 +227,9 @@ public class JobTests
         Assert.True(Active("PausePanel"));
         Assert.Equal(0f, Time.timeScale);
         Run("click PauseGame.LoadOptions");
-        Assert.True(Active("PauseOptions"));
-        Assert.False(Active("PausePanel"));
+        Swapped("PauseOptions", "PausePanel");
         Run("click PauseGame.BackToPauseMenu");
-        Assert.False(Active("PauseOptions"));
-        Assert.True(Active("PausePanel"));
+        Swapped("PausePanel", "PauseOptions");
         Run("press Escape");
         Assert.False(Active("PausePanel"));
         Assert.Equal(1f, Time.timeScale);
