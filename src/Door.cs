@@ -41,20 +41,20 @@ public class Door : MonoBehaviour
             }
 
             // Only door number 1 counts, and an anomaly on either wall is enough.
-            bool shouldTeleport = (wall1.AnomalyDetected && doorNumber == 1) ||
-                                  (wall2.AnomalyDetected && doorNumber == 1);
+            bool isCorrectDoor = (wall1.AnomalyDetected && doorNumber == 1) ||
+                                 (wall2.AnomalyDetected && doorNumber == 1);
 
-            Transform chosenDestination = shouldTeleport ? correctDestination : incorrectDestination;
+            Transform chosenDestination = isCorrectDoor ? correctDestination : incorrectDestination;
 
             // Keeps the player's offset from this door, so they appear at the same relative spot
             // at the destination.
             Vector3 relativePosition = transform.InverseTransformPoint(other.transform.position);
             Vector3 targetPosition = chosenDestination.TransformPoint(relativePosition);
 
-            TeleportPlayer(targetPosition, shouldTeleport);
+            TeleportPlayer(targetPosition, isCorrectDoor);
 
             // A wrong choice puts every Kutu back in its starting position.
-            if (!shouldTeleport)
+            if (!isCorrectDoor)
             {
 
                 wall1.ResetAnomalies();
