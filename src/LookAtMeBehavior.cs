@@ -11,14 +11,14 @@ public class LookAtMeBehavior : MonoBehaviour
         Vector3 modifiedTarget = new Vector3(playerCamera.position.x, transform.position.y, playerCamera.position.z);
         transform.LookAt(modifiedTarget);
 
-        Vector3 cubeToPlayer = transform.position - playerCamera.position;
-        cubeToPlayer.y = 0;
+        Vector3 playerToCube = transform.position - playerCamera.position;
+        playerToCube.y = 0;
         Vector3 cameraForward = playerCamera.forward;
         cameraForward.y = 0;
 
         // The angle is between the camera-to-object direction and the camera's view. Above 90
         // means the object is behind the view, so it moves only when not seen.
-        float angle = Vector3.Angle(cubeToPlayer, cameraForward);
+        float angle = Vector3.Angle(playerToCube, cameraForward);
         if (angle > 90)
         {
             // MoveTowards never overshoots the camera position.
