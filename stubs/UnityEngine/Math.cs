@@ -139,8 +139,7 @@ namespace UnityEngine
         public static float Range(float minInclusive, float maxInclusive) =>
             minInclusive + (maxInclusive - minInclusive) * random.Next(16777217) / 16777216f;
 
-        /// <summary>max left out; min when the range is empty.</summary>
-        public static int Range(int minInclusive, int maxExclusive) =>
-            minInclusive < maxExclusive ? random.Next(minInclusive, maxExclusive) : minInclusive;
+        /// <summary>max left out.</summary>
+        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
     }
 }

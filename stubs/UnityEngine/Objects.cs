@@ -13,7 +13,7 @@ namespace UnityEngine
 
         /// <summary>A component of type T on an active GameObject, or null.</summary>
         public static T FindObjectOfType<T>() =>
-            Engine.objects.ToArray().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).FirstOrDefault();
+            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).FirstOrDefault();
 
         /// <summary>A GameObject leaves the scene at once, with its children.</summary>
         public static void Destroy(Object obj) { (obj as GameObject)?.Remove(); }

@@ -110,7 +110,7 @@ namespace UnityEngine.UI
                 float clamped = Mathf.Clamp(value, minValue, maxValue);
                 if (clamped == current) return;
                 current = clamped;
-                foreach (Action<float> listener in onValueChanged.listeners.ToArray()) listener(clamped);
+                foreach (Action<float> listener in onValueChanged.listeners) listener(clamped);
             }
         }
 
